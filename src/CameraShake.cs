@@ -1,0 +1,9 @@
+/*
+ * An empty component that adds no behaviour to its GameObject.
+ */
+using UnityEngine;
+
+public class CameraShake : MonoBehaviour {
+    
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class YoutubeButton : MonoBehaviour
+{
+    public void Click_YoutubeButton()
+    {
+        Application.OpenURL("https://www.youtube.com/channel/YOUR_CHANNEL_ID?sub_confirmation=1");
+    }
+}
