@@ -14,9 +14,9 @@ public class AdsGladiator : MonoBehaviour {
         DontDestroyOnLoad(transform.parent.gameObject);
 	}
 
-    public void ExecuteAfter(float delay, int mercyTime = 0) {
+    public void ExecuteAfter(float delay, int? mercyTime = 0) {
         delayTimer = delay;
-        _mercyTime = mercyTime;
+        _mercyTime = mercyTime ?? 0;
     }
 	
 	void Update () {

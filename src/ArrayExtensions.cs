@@ -1,10 +1,21 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public static class ArrayExtensions
 {
 	public static T RandomItem<T>( this T[] array )
 	{
 		return array[ Random.Range( 0, array.Length ) ];
+	}
+
+	public static T LastItem<T>( this List<T> list )
+	{
+		return list[ list.Count - 1 ];
+	}
+
+	public static T RandomItem<T>( this List<T> list )
+	{
+		return list[ Random.Range( 0, list.Count ) ];
 	}
 
 	public static T[] RandomArray<T>( this T[] array, int count )

@@ -142,7 +142,7 @@ public class GameManager: MonoBehaviour
 
     float ftimer;
 
-    public void PlaySound(int idSound, float val)
+    public void PlaySound(int idSound, float val = 1)
     {
         soundManager.PlayOneShot(sounds[idSound], val);        
     }

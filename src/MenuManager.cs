@@ -90,15 +90,15 @@ public class MenuManager : MonoBehaviour
 
         bool p;
 
-        if (PlayerPrefs.GetInt("pause") == 0)
+        if (PlayerPrefs.GetInt("sound") == 0)
         {
-            PlayerPrefs.SetInt("pause", 1);
+            PlayerPrefs.SetInt("sound", 1);
             p = true;
             ImageSoundButton.sprite = SoundEnabled;
         }
         else
         {
-            PlayerPrefs.SetInt("pause", 0);
+            PlayerPrefs.SetInt("sound", 0);
             p = false;
             ImageSoundButton.sprite = SoundDisabled;
         }

@@ -2,8 +2,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void SkillClickHandler(int tier, int stat);
-
 public class SkillElement : MonoBehaviour
 {
     public int tier;

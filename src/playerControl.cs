@@ -200,6 +200,17 @@ public class playerControl : MonoBehaviour
 
 		if (onlyOnePot > 0)
 			onlyOnePot -= Time.deltaTime;
+
+		isImmunity = immunityTimer > 0;
+		if (isImmunity)
+		{
+			immunityTimer -= Time.deltaTime;
+			if (immunityTimer <= 0)
+			{
+				model.material = dif;
+				smokeEffect.enableEmission = false;
+			}
+		}
 	}
 	
 	void FixedUpdate ()
@@ -553,6 +564,7 @@ public class playerControl : MonoBehaviour
 		}else if (coll.CompareTag ("potion") && onlyOnePot <= 0)
         {
             Destroy(coll.gameObject);
+			BotSpawner.Instance.FreePotSpot(coll.gameObject);
 			onlyOnePot = 1;
 			ShopManager.Instance.potionAmount++;
 			ShopManager.Instance.SavePlayerPrefs();
