@@ -402,14 +402,15 @@ public static class Scenes
 		points.camShopPos = Point("CamShopPos", points.transform, 30, 36);
 	}
 
-	/// <summary>The ad objects, kept across scenes: built once.</summary>
+	/// <summary>The ad objects, kept across scenes: built once, with a few AdsGladiators that callers pick while idle.</summary>
 	static void Ads()
 	{
 		if (GBNHZshow.Instance != null)
 			return;
 		var ads = Go("Ads");
 		ads.AddComponent<GBNHZshow>();
-		Go("AdsGladiator", ads.transform).AddComponent<AdsGladiator>();
+		for (int i = 0; i < 3; i++)
+			Go("AdsGladiator", ads.transform).AddComponent<AdsGladiator>();
 	}
 
 	static GameObject Go(string name, Transform parent = null, bool active = true, string tag = null, float x = 0, float z = 0)

@@ -44,9 +44,7 @@ public class ArmorController : MonoBehaviour
 	{
 		foreach (var piece in armor)
 		{
-			var saved = PlayerPrefs.GetString("armorIndexes" + piece.armorIndex, "");
-			if (string.IsNullOrEmpty(saved))
-				continue;
+			var saved = PlayerPrefs.GetString("armorIndexes" + piece.armorIndex, "0");
 			var indexes = new List<int>();
 			foreach (var s in saved.Split(','))
 			{

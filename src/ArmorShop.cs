@@ -95,7 +95,7 @@ public class ArmorShop : MonoBehaviour {
 		{
 			index = 3;
 		}
-		bool again;
+		bool again, paid = false;
 		do
 		{
 			var armor = armorController.armor[index];
@@ -106,7 +106,7 @@ public class ArmorShop : MonoBehaviour {
 			{
 				was[i] = armorController.armor[i].indexes.LastItem();
 			}
-			if(index == 2  || (index!=2 && ShopManager.Buy(item.price)))
+			if(index == 2 ? paid : (paid = ShopManager.Buy(item.price)))
 			{
 				armorController.LoadPlayerPrefs();
 				armor.indexes.Add(lastIndex);

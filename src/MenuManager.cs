@@ -83,6 +83,7 @@ public class MenuManager : MonoBehaviour
 			PlayerPrefs.SetInt("scores",0);
 
 		CameraAudioListener.enabled=PlayerPrefs.GetInt("sound")==1?true:false;
+		ImageSoundButton.sprite = CameraAudioListener.enabled ? SoundEnabled : SoundDisabled;
 	}
 
   public void btnSoundOnOff()
