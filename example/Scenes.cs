@@ -266,8 +266,7 @@ public static class Scenes
 			};
 		}
 
-		var model = Go("Model", player.transform);
-		Animated(model, new AnimationEvent { functionName = "endAttack", delay = 0.6f },
+		var model = Animated(player, new AnimationEvent { functionName = "endAttack", delay = 0.6f },
 			new CharacterAction { name = "isDrink", animationName = "drink", interrupt = true, mustEnd = true, events = new AnimationEvent[0] },
 			new CharacterAction { name = "isDrop", animationName = "drop", interrupt = true, mustEnd = true, events = new AnimationEvent[0] });
 		var attack = model.AddComponent<attackCollider>();
@@ -298,15 +297,16 @@ public static class Scenes
 		return pc;
 	}
 
-	/// <summary>A model: a legacy Animation with its clips, and the AnimationsHelper turning triggers into its actions.</summary>
-	static AnimationsHelper Animated(GameObject model, AnimationEvent endAttack, params CharacterAction[] more)
+	/// <summary>The AnimationsHelper turning triggers into actions, over a "Model" child with a legacy Animation and its clips.</summary>
+	static GameObject Animated(GameObject character, AnimationEvent endAttack, params CharacterAction[] more)
 	{
+		var model = Go("Model", character.transform);
 		var animation = model.AddComponent<Animation>();
 		string[] clips = { "idle", "walk", "run", "attack1", "die1", "hit", "drink", "drop" };
 		float[] lengths = { 1, 1, 0.8f, 1.2f, 2, 0.4f, 1, 0.8f };
 		for (int i = 0; i < clips.Length; i++)
 			animation.AddClip(new AnimationClip(clips[i], lengths[i]), clips[i]);
-		var helper = model.AddComponent<AnimationsHelper>();
+		var helper = character.AddComponent<AnimationsHelper>();
 		var none = new AnimationEvent[0];
 		helper.actions = new[]
 		{
@@ -317,7 +317,7 @@ public static class Scenes
 			new CharacterAction { name = "isDeath", animationName = "die1", mustEnd = true, events = none },
 			new CharacterAction { name = "Hit", animationName = "hit", interrupt = true, events = none }
 		}.Concat(more).ToArray();
-		return helper;
+		return model;
 	}
 
 	static GameObject Enemy(playerControl pc)
@@ -328,7 +328,7 @@ public static class Scenes
 		var weapon = Go("Weapon", enemy.transform, true, "enemyWeapon");
 		weapon.AddComponent<BoxCollider>();
 		weapon.AddComponent<botAttack>();
-		Animated(Go("Model", enemy.transform), new AnimationEvent { functionName = "endAttack", delay = 0.6f });
+		Animated(enemy, new AnimationEvent { functionName = "endAttack", delay = 0.6f });
 		var canvas = Go("CanvasBot", enemy.transform);
 		canvas.AddComponent<Billboard>();
 		var ai = enemy.AddComponent<AiController>();
