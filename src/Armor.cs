@@ -54,6 +54,7 @@ public class Armor : MonoBehaviour
 			indexes.RemoveAt(indexes.Count - 1);
 			ArmorController.Instance.SavePlayerPrefs();
 			ArmorController.Instance.LoadPlayerPrefs();
+			Initialize();
 			if(CurrentItem.price > 0)
 			{
 				CurrentItem.CurrentArmor = PlayerPrefs.GetFloat("armorHealth" + armorIndex + "_" + (indexes.Count - 1),items[indexes[indexes.Count - 1]].armor);

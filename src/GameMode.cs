@@ -115,12 +115,10 @@ public class GameMode : MonoBehaviour {
             if(time > 0 && (time % 60) == 0 && usefulTimer <= 0) {
                 usefulTimer = 3;
                 SurvivalReward();
-            }
-
-            if(time > 0 && (time % 120) == 0 && usefulTimer <= 0) {
-                usefulTimer = 3;
-                // A mercy time of 30 lets the ad show only when timeFromLastAds exceeds 30.
-                FindObjectsOfType<AdsGladiator>().First(g => g.delayTimer <= 0).ExecuteNow(30);
+                // Every second minute, with a mercy time of 30: the ad shows only when
+                // timeFromLastAds exceeds 30.
+                if((time % 120) == 0)
+                    FindObjectsOfType<AdsGladiator>().First(g => g.delayTimer <= 0).ExecuteNow(30);
             }
 
             potTimer -= Time.deltaTime;
