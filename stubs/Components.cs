@@ -34,10 +34,7 @@ namespace UnityEngine
 		}
 	}
 
-	public struct LayerMask
-	{
-		public int value;
-	}
+	public struct LayerMask { }
 
 	public class Camera : Behaviour
 	{
@@ -57,7 +54,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1;
 		float playingUntil = -1;
 		/// <summary>The clip and volume of the latest play: the stand-in's record of what was heard.</summary>
 		public AudioClip lastPlayed;
@@ -67,7 +63,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			PlayOneShot(clip, volume);
+			PlayOneShot(clip);
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1)
@@ -93,8 +89,6 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { Parameters[name] = value; }
 		public void SetInteger(string name, int value) { Parameters[name] = value; }
 		public bool GetBool(string name) { return Get<bool>(name); }
-		public float GetFloat(string name) { return Get<float>(name); }
-		public int GetInteger(string name) { return Get<int>(name); }
 	}
 
 	[Serializable]
@@ -177,7 +171,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger = true;
 	}
 
 	public class BoxCollider : Collider { }
@@ -198,28 +191,23 @@ namespace UnityEngine
 	{
 		public RigidbodyConstraints constraints;
 		public Vector3 velocity;
-		public float mass = 1;
 
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{
 			var away = transform.position - explosionPosition;
 			if (away.magnitude > explosionRadius || constraints == RigidbodyConstraints.FreezeAll)
 				return;
-			velocity += away.normalized * explosionForce * (1 - away.magnitude / explosionRadius) / mass;
+			velocity += away.normalized * explosionForce * (1 - away.magnitude / explosionRadius);
 		}
 	}
 
-	public class NavMeshPath
-	{
-		public Vector3[] corners = new Vector3[0];
-	}
+	public class NavMeshPath { }
 
 	public static class NavMesh
 	{
+		/// <summary>The stand-in's mesh is open ground: a straight path always exists.</summary>
 		public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
 		{
-			if (path != null)
-				path.corners = new[] { sourcePosition, targetPosition };
 			return true;
 		}
 	}

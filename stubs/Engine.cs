@@ -178,7 +178,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject original, Transform parent, Dictionary<object, object> map)
 		{
-			var go = new GameObject(original.name) { tag = original.tag, layer = original.layer };
+			var go = new GameObject(original.name) { tag = original.tag };
 			go.SetActive(original.activeSelf);
 			map[original] = go;
 			map[original.transform] = go.transform;
