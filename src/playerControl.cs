@@ -201,8 +201,7 @@ public class playerControl : MonoBehaviour
 		if (onlyOnePot > 0)
 			onlyOnePot -= Time.deltaTime;
 
-		isImmunity = immunityTimer > 0;
-		if (isImmunity)
+		if (immunityTimer > 0)
 		{
 			immunityTimer -= Time.deltaTime;
 			if (immunityTimer <= 0)
@@ -211,6 +210,7 @@ public class playerControl : MonoBehaviour
 				smokeEffect.enableEmission = false;
 			}
 		}
+		isImmunity = immunityTimer > 0;
 	}
 	
 	void FixedUpdate ()
