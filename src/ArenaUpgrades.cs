@@ -33,7 +33,7 @@ public class ArenaUpgrades : MonoBehaviour
 	static readonly float[] movement = { 1, 1.05f, 1.10f, 1.15f };
 	static readonly int[] kills = { 0, 1, 2, 3 };
 	static readonly int[] finish = { 0, 10, 20, 30 };
-	static readonly int[] attackspeed = { 0, 1 };
+	static readonly int[] attackspeed = { 1, 2 };
 
 	public float tier1_health { get { return Value(health, 1, 1); } }
 	public float tier1_energy { get { return Value(energy, 1, 2); } }

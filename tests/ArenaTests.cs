@@ -188,9 +188,9 @@ public class ArenaTests
 		pc.AttackF();
 		Assert.Equal(90, pc.energyCurrent);
 		Assert.False(button.interactable);
-		Host.Wait(0.7f);
+		Host.Wait(1.3f);
 		Assert.True(button.interactable);
-		Assert.Equal(92.1f, pc.energyCurrent, 1);
+		Assert.Equal(93.9f, pc.energyCurrent, 1);
 		var ai = Play.Get<AiController>("Enemy(Clone)");
 		var health = ai.healthCurrent;
 		Host.Contact(ai.gameObject, Play.Go("Sword"));

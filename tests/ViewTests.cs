@@ -263,8 +263,8 @@ public class ViewTests
 		Assert.True(animation.IsPlaying("idle"));
 		Play.Get<playerControl>("Player").AttackF();
 		Assert.True(animation.IsPlaying("attack1"));
-		Assert.Equal(2, animation["attack1"].speed);
-		Host.Wait(0.5f);
+		Assert.Equal(1, animation["attack1"].speed);
+		Host.Wait(1.1f);
 		Assert.False(button.interactable);
 		Host.Wait(0.15f);
 		Assert.True(button.interactable);
@@ -291,8 +291,8 @@ public class ViewTests
 		Host.Frame();
 		Assert.True(animation.IsPlaying("run"));
 		Play.Get<playerControl>("Player").AttackF();
-		Assert.Equal(1, animation["attack1"].speed);
-		Host.Wait(1.1f);
+		Assert.Equal(2, animation["attack1"].speed);
+		Host.Wait(0.5f);
 		Assert.True(animation.IsPlaying("attack1"));
 		Assert.False(Play.Get<Button>("BtnAttack").interactable);
 		Host.Wait(0.2f);
