@@ -16,7 +16,7 @@ using Object = UnityEngine.Object;
 
 static class Program
 {
-	static readonly Type[] BaseTypes = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
+	static readonly Type[] BaseTypes = { typeof(Object), typeof(Component), typeof(MonoBehaviour) };
 	static readonly Type[] ArgTypes = { typeof(int), typeof(float), typeof(bool), typeof(string) };
 	static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 	static readonly Dictionary<string, string> Usage = new Dictionary<string, string>
@@ -173,16 +173,21 @@ static class Program
 		return value == null ? "null" : Convert.ToString(value, Invariant);
 	}
 
-	/// <summary>A button's On Click: the first behaviour's public method of that name, 0 or 1 (int, float, bool, string) params.</summary>
+	/// <summary>A button's On Click: the first behaviour's public method of that name taking no argument or one
+	/// (int, float, bool, string), the parameters after it left at their defaults.</summary>
 	static void Click(GameObject go, string name, string arg)
 	{
+		int given = arg == null ? 0 : 1;
 		foreach (var mb in go.GetComponents<MonoBehaviour>())
 		{
 			var method = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(m => m.Name == name
-				&& m.GetParameters().Length == (arg == null ? 0 : 1) && (arg == null || ArgTypes.Contains(m.GetParameters()[0].ParameterType)));
+				&& m.GetParameters().Length >= given && m.GetParameters().Skip(given).All(p => p.IsOptional)
+				&& (arg == null || ArgTypes.Contains(m.GetParameters()[0].ParameterType)));
 			if (method == null)
 				continue;
-			var args = arg == null ? null : new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, Invariant) };
+			var args = method.GetParameters().Select(p => (object)Type.Missing).ToArray();
+			if (arg != null)
+				args[0] = Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, Invariant);
 			try
 			{
 				method.Invoke(mb, args);

@@ -78,7 +78,13 @@ public static class Scenes
 		gp.radarPoint = RadarPoint("RadarPoint");
 		gp.radarPointRed = RadarPoint("RadarPointRed");
 		gp.radarPointYellow = RadarPoint("RadarPointYellow");
-		gp.enemies = new[] { Enemy(pc) };
+		gp.enemies = new[] { Fighter("Enemy", prefabs, "enemy", pc).gameObject };
+		var ally = Fighter("Ally", null, null, pc, 12, 12);
+		ally.isAlly = ally.isStanding = true;
+		var guard = Fighter("Guard", null, null, pc, 14, 12);
+		guard.isStanding = guard.isPeaceful = true;
+		guard.damage = 15;
+		guard.weapon.AddComponent<policeBaton>().Papa = guard;
 		var potion = Go("Potion", prefabs, true, "potion");
 		potion.AddComponent<BoxCollider>();
 		potion.AddComponent<HealPotion>();
@@ -320,9 +326,10 @@ public static class Scenes
 		return model;
 	}
 
-	static GameObject Enemy(playerControl pc)
+	/// <summary>A fighter: the enemy prefab, or one standing in the arena.</summary>
+	static AiController Fighter(string name, Transform parent, string tag, playerControl pc, float x = 0, float z = 0)
 	{
-		var enemy = Go("Enemy", prefabs, true, "enemy");
+		var enemy = Go(name, parent, true, tag, x, z);
 		enemy.AddComponent<CapsuleCollider>();
 		enemy.AddComponent<NavMeshAgent>();
 		var weapon = Go("Weapon", enemy.transform, true, "enemyWeapon");
@@ -342,7 +349,7 @@ public static class Scenes
 		{
 			attack = new CharacterAction { name = "attack", events = new[] { new AnimationEvent { functionName = "endAttack", delay = 0.6f } } }
 		};
-		return enemy;
+		return ai;
 	}
 
 	static GameObject RadarPoint(string name)

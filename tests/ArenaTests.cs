@@ -363,16 +363,10 @@ public class ArenaTests
 		Assert.Equal("+ 21G, + 1XP", Text("LootDisplay"));
 		Host.Wait(5.2f);
 		Assert.True(enemy == null);
-		BotSpawner.Instance.SpawnBot();
-		Host.Frame();
-		var two = Object.FindObjectsOfType<AiController>();
-		var ally = two[0];
-		ally.isAlly = true;
-		two[1].damage = 12;
-		two[1].weapon.AddComponent<policeBaton>().Papa = two[1];
+		var ally = Play.Get<AiController>("Ally");
 		var health = ally.healthCurrent;
-		Host.Contact(ally.gameObject, two[1].weapon);
-		Assert.Equal(health - 12, ally.healthCurrent, 3);
+		Host.Contact(ally.gameObject, Play.Go("Guard/Weapon"));
+		Assert.Equal(health - 15, ally.healthCurrent, 3);
 		Assert.Equal(0, Host.Errors);
 	}
 

@@ -84,7 +84,7 @@ public class ViewTests
 		Play.Arena(0);
 		Host.Frame();
 		Assert.Equal(20, MapNavigator.IconDistance);
-		Assert.Equal(Enemy().transform.position, Play.Go("RadarPointsContainer/RadarPointRed(Clone)").transform.position);
+		Assert.Equal(Enemy().transform.position, Enemy().GetComponent<AiController>().radarPoint.transform.position);
 		Arrow.Target = Enemy().transform;
 		Host.Stick(0, -1);
 		Host.Wait(4);
@@ -95,7 +95,7 @@ public class ViewTests
 		Assert.True(Faces(arrow, Enemy().transform.position));
 		Play.Get<BotSpawner>("BotSpawner").SpawnPot();
 		Host.Frame();
-		var marker = Play.Go("RadarPointsContainer/RadarPointYellow(Clone)");
+		var marker = Play.Get<HealPotion>("Potion(Clone)").radarPoint;
 		Assert.Equal(20, Vector3.Distance(marker.transform.position, player.position), 2);
 		Host.Contact(Play.Go("Player"), Play.Go("Potion(Clone)"));
 		Host.Contact(Play.Go("KillZone"), Enemy());
