@@ -32,7 +32,7 @@ public static class Scenes
 		prefabs = Go("Prefabs", null, false).transform;
 		var hud = Go("HUD").transform;
 		var gameManager = Go("GameManager");
-		var music = gameManager.AddComponent<AudioSource>();
+		gameManager.AddComponent<AudioSource>();
 		var gm = gameManager.AddComponent<GameManager>();
 		var pc = Player(hud);
 		pc.gc = gm;
