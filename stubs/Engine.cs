@@ -162,17 +162,8 @@ namespace UnityEngine
 			root.name = original.name + "(Clone)";
 			root.transform.position = position;
 			root.transform.rotation = rotation;
-			if (!building && root.activeInHierarchy)
-			{
-				foreach (var go in Changed(root))
-				{
-					foreach (var mb in go.components.OfType<MonoBehaviour>().ToArray())
-					{
-						if (go.activeInHierarchy)
-							Wake(mb);
-					}
-				}
-			}
+			if (root.activeInHierarchy)
+				ActivationChanged(root, true);
 			return root;
 		}
 
