@@ -106,7 +106,7 @@ public class AiController : MonoBehaviour {
 
 		void OnDestroy()
 		{
-			if(!isStanding && BotSpawner.Instance != null)
+			if(!wasStanding && BotSpawner.Instance != null)
 			{
 				BotSpawner.Instance.RemoveBot(this);
 			}
@@ -188,7 +188,7 @@ public class AiController : MonoBehaviour {
                         }
                 }
             }
-            else{
+            else if(animationsHelper.animator != null){
 			    animationsHelper.animator.SetFloat("Speed",agent.velocity.magnitude / agent.speed * 0.4f);
             }
         }
@@ -280,7 +280,7 @@ public class AiController : MonoBehaviour {
 						GamePrefabs.Instance.swordSource.PlayOneShot(GamePrefabs.Instance.swordSound);
 					}
 					if(UnityEngine.Random.Range(0,2) == 0){
-						AggroBully(coll.transform);
+						AggroBully(coll.GetComponentInParent<AiController>().transform);
 					}
 				}
             }else if(coll.CompareTag("door")){

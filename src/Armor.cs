@@ -77,7 +77,7 @@ public class Armor : MonoBehaviour
 		}
 		var health = 0f;
 		
-		health = PlayerPrefs.GetFloat("armorHealth" + armorIndex + "_" + (indexes.Count - 1),items[items.Length - 1].armor) ;
+		health = PlayerPrefs.GetFloat("armorHealth" + armorIndex + "_" + (indexes.Count - 1),CurrentItem.armor) ;
 		CurrentItem.CurrentArmor = health;
 	}
 

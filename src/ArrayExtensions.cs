@@ -26,7 +26,7 @@ public static class ArrayExtensions
 			if ( count < array.Length )
 			{
 				T item = array.RandomItem();
-				while ( ret.Contains( item ) )
+				while ( System.Array.IndexOf( ret, item, 0, i ) >= 0 )
 				{
 					item = array.RandomItem();
 				}
@@ -51,7 +51,7 @@ public static class ArrayExtensions
 				T item = array.RandomItem();
 				if ( !canRepeat )
 				{
-					while ( ret.Contains( item ) )
+					while ( System.Array.IndexOf( ret, item, 0, i ) >= 0 )
 					{
 						item = array.RandomItem();
 					}

@@ -41,7 +41,7 @@ public class Breakable : MonoBehaviour {
 
 	#region - Inherited -
 
-	void Awake() {
+	protected void Awake() {
 		anim = GetComponent<Animator>();
 		colliders = GetComponents<Collider>();
 		rb = GetComponent<Rigidbody>();
@@ -87,8 +87,8 @@ public class Breakable : MonoBehaviour {
 				
 				if(!destroyMainObject && col.transform != transform)
 					Destroy(col.gameObject,3f);
-				
-				Destroy(col.gameObject, 2.9f);
+				else if(destroyMainObject)
+					Destroy(col.gameObject, 2.9f);
 			}
 
 			if(destroyMainObject)

@@ -33,6 +33,7 @@ public class Doors : Breakable {
 	}
 
 	void OnValidate() {
+		Awake();
 		IsLocked = isLocked;
 	}
 }

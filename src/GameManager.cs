@@ -85,7 +85,7 @@ public class GameManager: MonoBehaviour
 
             var adcount = PlayerPrefs.GetInt("pauseAds") + 1;
             if (adcount % 3 == 0)
-                FindObjectsOfType<AdsGladiator>().First(g => g.delayTimer <= 0).ExecuteAfter(4.5f, null);
+                FindObjectsOfType<AdsGladiator>().FirstOrDefault(g => g.delayTimer <= 0)?.ExecuteAfter(4.5f, null);
             PlayerPrefs.SetInt("pauseAds", adcount);
         }
 		else

@@ -118,7 +118,7 @@ public class GameMode : MonoBehaviour {
                 // Every second minute, with a mercy time of 30: the ad shows only when
                 // timeFromLastAds exceeds 30.
                 if((time % 120) == 0)
-                    FindObjectsOfType<AdsGladiator>().First(g => g.delayTimer <= 0).ExecuteNow(30);
+                    FindObjectsOfType<AdsGladiator>().FirstOrDefault(g => g.delayTimer <= 0)?.ExecuteNow(30);
             }
 
             potTimer -= Time.deltaTime;
@@ -174,7 +174,7 @@ public class GameMode : MonoBehaviour {
             // giving 6 to 8.
             var randomStats = killCount == 0 ? 0 : UnityEngine.Random.Range(0, killCount + 1);
             fighter.healthMaximum = (10 + UnityEngine.Random.Range(playerControl.Instance.currentWeapon.damage - 0.5f, playerControl.Instance.currentWeapon.damage + 0.5f)) * (10 + randomStats);
-            fighter.wpDamage = UnityEngine.Random.Range(90, 110) / (15 + randomStats - killCount);
+            fighter.wpDamage = UnityEngine.Random.Range(90, 110) / Mathf.Max(1, 15 + randomStats - killCount);
         }
     }
 
@@ -212,7 +212,7 @@ public class GameMode : MonoBehaviour {
 
         GameManager.Instance.PopupWin.SetActive(true);
         // Uses the default mercy time of 0, so the ad shows when timeFromLastAds is above zero.
-        FindObjectsOfType<AdsGladiator>().First(g => g.delayTimer <= 0).ExecuteNow();
+        FindObjectsOfType<AdsGladiator>().FirstOrDefault(g => g.delayTimer <= 0)?.ExecuteNow();
     }
 
 }

@@ -259,7 +259,7 @@ public class ShopManager : MonoBehaviour
 
             LANRIDORFlurry.Instance.pSetEventKeyVal("Buy Item", "id = " + weaponIdInShop);
 
-            FindObjectsOfType<AdsGladiator>().First(g => g.delayTimer <= 0).ExecuteAfter(4.5f, null);
+            FindObjectsOfType<AdsGladiator>().FirstOrDefault(g => g.delayTimer <= 0)?.ExecuteAfter(4.5f, null);
 
             SavePlayerPrefs();
         }

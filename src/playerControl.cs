@@ -409,7 +409,7 @@ public class playerControl : MonoBehaviour
 		}
 		
 		// Death pauses time, shows the ad window and runs the first AdsGladiator whose delayTimer
-		// has elapsed. Disabling the component stops this branch from repeating until a revive
+		// has elapsed, if any. Disabling the component stops this branch from repeating until a revive
 		// re-enables it. The difficulty preference is overwritten with 1.
 		if (healthCurrent <= 0)
 		{
@@ -417,8 +417,8 @@ public class playerControl : MonoBehaviour
             loseWindowADS.SetActive(true);
 
 		    AdsGladiator[] array = FindObjectsOfType<AdsGladiator>();
-		    AdsGladiator gl = array.First(g => g.delayTimer <= 0);
-            gl.ExecuteNow(0);
+		    AdsGladiator gl = array.FirstOrDefault(g => g.delayTimer <= 0);
+            gl?.ExecuteNow(0);
 
 			animationsHelper.SetBool("isDeath", true);
             LANRIDORFlurry.Instance.pEndTimedEvent("Game started");
@@ -459,6 +459,7 @@ public class playerControl : MonoBehaviour
 		
 		currentWeapon.gameObject.SetActive(false);
 		currentWeapon = weapon;
+		currentWeapon.gameObject.SetActive(true);
 		
 		if (animationsHelper.animator != null)
 		{
@@ -475,6 +476,8 @@ public class playerControl : MonoBehaviour
 		healthCurrent = 50 * healthMaximum / 100;
 		loseWindowPAID.SetActive(false);
 		Time.timeScale = 1;
+		if (animationsHelper.animator != null)
+			animationsHelper.animator.SetBool("isDeath", false);
 		transform.position = startPos;
 		transform.rotation = startRot;
 		enabled = true;
@@ -485,6 +488,8 @@ public class playerControl : MonoBehaviour
 		healthCurrent = 50 * healthMaximum / 100;
 		loseWindowADS.SetActive(false);
 		Time.timeScale = 1;
+		if (animationsHelper.animator != null)
+			animationsHelper.animator.SetBool("isDeath", false);
 		transform.position = startPos;
 		transform.rotation = startRot;
         enabled = true;
@@ -510,7 +515,7 @@ public class playerControl : MonoBehaviour
 				targetArmor = ar.CurrentItem;
 				maxPrice = targetArmor.price;
 				if(ar.armorIndex == 1)
-					secondaryArmor = ArmorController.Instance.armor.First(a => a.CurrentItem.price == maxPrice && a.CurrentItem != targetArmor).CurrentItem;
+					secondaryArmor = ArmorController.Instance.armor.Select(a => a.CurrentItem).FirstOrDefault(i => i.price == maxPrice && i != targetArmor);
 				else
 					secondaryArmor = null;
 			}

@@ -302,6 +302,11 @@ public class ArenaTests
 		Assert.Equal(74, Pc.healthCurrent, 3);
 		Assert.Equal(4.75f, armor[1].CurrentItem.CurrentArmor, 4);
 		Assert.Equal(4.75f, armor[2].CurrentItem.CurrentArmor, 4);
+		PlayerPrefs.SetString("armorIndexes2", "0");
+		Reload();
+		Pc.ApplyDamage(10);
+		Assert.Equal(91, Pc.healthCurrent, 3);
+		Assert.Equal(0, Host.Errors);
 	}
 
 	[Fact]
@@ -340,6 +345,15 @@ public class ArenaTests
 		Host.Frame();
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(50, pc.healthCurrent, 0);
+		var animator = pc.animationsHelper.animator = Player.AddComponent<Animator>();
+		foreach (var ad in Object.FindObjectsOfType<AdsGladiator>())
+			ad.ExecuteAfter(9);
+		pc.ApplyDamage(100);
+		Host.Frame();
+		Assert.False(pc.enabled);
+		Assert.True(animator.GetBool("isDeath"));
+		pc.NewLife();
+		Assert.False(animator.GetBool("isDeath"));
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -367,6 +381,19 @@ public class ArenaTests
 		var health = ally.healthCurrent;
 		Host.Contact(ally.gameObject, Play.Go("Guard/Weapon"));
 		Assert.Equal(health - 15, ally.healthCurrent, 3);
+		Play.Get<AiController>("Guard").isStanding = false;
+		Host.Frame();
+		Assert.Equal(0, Host.Errors);
+		Play.Arena(2);
+		Host.Wait(0.1f);
+		var bots = Object.FindObjectsOfType<AiController>().Where(a => a.CompareTag("enemy")).ToArray();
+		for (int i = 0; i < 90 && bots[1].aggroTransform == Player.transform; i++)
+		{
+			bots[0].aggroTransform = bots[1].transform;
+			Host.Frame();
+			Host.Contact(bots[1].gameObject, bots[0].weapon);
+		}
+		Assert.Same(bots[0].transform, bots[1].aggroTransform);
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -385,6 +412,10 @@ public class ArenaTests
 		ai = Play.Get<AiController>("Enemy(Clone)");
 		Assert.InRange(ai.healthMaximum, 145, 155);
 		Assert.InRange(ai.bA.Damage, 6, 7);
+		for (int k = 0; k < 100; k++)
+			GameMode.Instance.NoticeKill();
+		Host.Wait(1);
+		Assert.DoesNotContain(Object.FindObjectsOfType<AiController>(), a => a.wpDamage <= 0);
 		Assert.Equal(0, Host.Errors);
 	}
 

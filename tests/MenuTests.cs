@@ -195,6 +195,8 @@ public class MenuTests
 		shop.ChangeWeapon(-1);
 		Host.Frame();
 		Assert.Equal("BOUGHT", Txt("WeaponPrice"));
+		pc.ChangeWeapon(pc.weapons[2]);
+		Assert.True(Play.Go("Spear").activeSelf);
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -204,6 +206,8 @@ public class MenuTests
 		Play.Scene(2);
 		var shop = ShopManager.Instance;
 		shop.money = 900;
+		foreach (var ad in Object.FindObjectsOfType<AdsGladiator>())
+			ad.ExecuteAfter(9);
 		shop.ChangeWeapon(1);
 		shop.BuyWeapon();
 		shop.ChangeWeapon(1);

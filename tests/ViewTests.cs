@@ -76,6 +76,11 @@ public class ViewTests
 		Host.Wait(0.15f);
 		Host.Contact(barrel.gameObject, Play.Go("Player/Sword"));
 		Assert.Equal(1, barrel.Health);
+		barrel.destroyMainObject = barrel.disableMainCollider = false;
+		Host.Wait(0.25f);
+		Host.Contact(barrel.gameObject, Play.Go("Player/Sword"));
+		Host.Wait(3.1f);
+		Assert.True(Play.Go("Barrel") != null && Play.Go("Barrel/Piece1") == null);
 	}
 
 	[Fact]
