@@ -75,10 +75,7 @@ public class Armor : MonoBehaviour
 				items[i].go.SetActive(i == Index);
 			}
 		}
-		var health = 0f;
-		
-		health = PlayerPrefs.GetFloat("armorHealth" + armorIndex + "_" + (indexes.Count - 1),CurrentItem.armor) ;
-		CurrentItem.CurrentArmor = health;
+		CurrentItem.CurrentArmor = PlayerPrefs.GetFloat("armorHealth" + armorIndex + "_" + (indexes.Count - 1),CurrentItem.armor);
 	}
 
 

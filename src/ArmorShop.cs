@@ -173,7 +173,7 @@ public class ArmorShop : MonoBehaviour {
 		foreach (var item in ArmorController.Instance.armor) 
 		{
 			if(item.CurrentItem.price > 0)
-				convert += item.armorIndex == 1 ? item.CurrentItem.CurrentArmor : item.CurrentItem.CurrentArmor;
+				convert += item.CurrentItem.CurrentArmor;
 		}
 		mainBar.Fill = (int)(convert / 3.3f);
 		shopBar.Fill = (int)(convert / 3.3f);

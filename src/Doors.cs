@@ -14,7 +14,7 @@ public class Doors : Breakable {
 			return isLocked;
 		}
 		set {
-			if(value == true) {
+			if(value) {
 				anim.enabled = false;
 				foreach (var col in colliders) {
 					col.enabled = false;

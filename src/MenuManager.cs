@@ -82,7 +82,7 @@ public class MenuManager : MonoBehaviour
 		if(!PlayerPrefs.HasKey("scores"))
 			PlayerPrefs.SetInt("scores",0);
 
-		CameraAudioListener.enabled=PlayerPrefs.GetInt("sound")==1?true:false;
+		CameraAudioListener.enabled=PlayerPrefs.GetInt("sound")==1;
 		ImageSoundButton.sprite = CameraAudioListener.enabled ? SoundEnabled : SoundDisabled;
 	}
 

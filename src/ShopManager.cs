@@ -146,11 +146,11 @@ public class ShopManager : MonoBehaviour
 
         if (ShopIsActive)
         {
-            healthPotionAmount.text = this.potionAmount.ToString();
+            healthPotionAmount.text = potionAmount.ToString();
             var damage = player.GetComponent<playerControl>().weapons[weaponIdInShop].damage;
             damageInfo.text = "DAMAGE: " + damage.ToString();
 
-            damageBar.Fill((float)damage / 16f);
+            damageBar.Fill(damage / 16f);
 
             shopMoneyText.text = money.ToString();
             if (weaponsPrice[weaponIdInShop] > 0)

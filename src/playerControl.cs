@@ -158,7 +158,7 @@ public class playerControl : MonoBehaviour
     {
 		atCol = animationsHelper.target.GetComponent<attackCollider> ();
 
-        UpdateStats()        ;
+        UpdateStats();
 
 
         if (Application.loadedLevel != 0)

@@ -22,7 +22,7 @@ public class policeWC : MonoBehaviour
     }
 	private void OnTriggerEnter(Collider coll)
 	{
-		if (coll.CompareTag("Player")&&isEnered==false)
+		if (coll.CompareTag("Player")&&!isEnered)
 		{
 			aud.Play();
 			isEnered = true;
