@@ -163,19 +163,19 @@ public class ArmorShop : MonoBehaviour {
 	{
 		for(int i = 0; i< armorController.armor.Length; i++)
 		{
-			var ii = i<2? i:i-1;
-			buyTexts[ii].text = armorController.armor[i].CurrentItem.price + "\nBUY";
-			buyTexts[ii].transform.parent.gameObject.SetActive(true);
+			var textIndex = i<2? i:i-1;
+			buyTexts[textIndex].text = armorController.armor[i].CurrentItem.price + "\nBUY";
+			buyTexts[textIndex].transform.parent.gameObject.SetActive(true);
 
-            boughtTexts[ii].text = (armorController.armor[i].indexes.Count - 1).ToString();
+            boughtTexts[textIndex].text = (armorController.armor[i].indexes.Count - 1).ToString();
 		}
-		var convert = 0f;
+		var totalArmor = 0f;
 		foreach (var item in ArmorController.Instance.armor) 
 		{
 			if(item.CurrentItem.price > 0)
-				convert += item.CurrentItem.CurrentArmor;
+				totalArmor += item.CurrentItem.CurrentArmor;
 		}
-		mainBar.Fill = (int)(convert / 3.3f);
-		shopBar.Fill = (int)(convert / 3.3f);
+		mainBar.Fill = (int)(totalArmor / 3.3f);
+		shopBar.Fill = (int)(totalArmor / 3.3f);
 	}
 }

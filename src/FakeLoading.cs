@@ -12,7 +12,7 @@ public class FakeLoading : MonoBehaviour
 	
 	private float time;
 	private float speed;
-	private float fs;
+	private float speedTimer;
 
 	void Awake()
 	{
@@ -21,11 +21,11 @@ public class FakeLoading : MonoBehaviour
 	
 	void Update()
 	{
-		fs += Time.deltaTime * Random.Range(0.25f, 1.5f);
-		if(fs > 1)
+		speedTimer += Time.deltaTime * Random.Range(0.25f, 1.5f);
+		if(speedTimer > 1)
 		{
 			speed = Random.Range(0.1f, 3);
-			fs = 0;
+			speedTimer = 0;
 		}
 
 		time += Time.deltaTime * speed;

@@ -6,14 +6,14 @@ using UnityEngine;
 
 public class FollowIzometr : MonoBehaviour {
 	public Transform transformtomove;
-	private Transform otkl;
+	private Transform selfTransform;
 	public Vector3 follow;
 	public float height;
 	public float distance;
 	public float widht;
 	
 	void Start () {
-		otkl = transform;
+		selfTransform = transform;
 	}
 	
 	void LateUpdate () {

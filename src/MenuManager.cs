@@ -89,22 +89,22 @@ public class MenuManager : MonoBehaviour
   public void btnSoundOnOff()
     {
 
-        bool p;
+        bool soundOn;
 
         if (PlayerPrefs.GetInt("sound") == 0)
         {
             PlayerPrefs.SetInt("sound", 1);
-            p = true;
+            soundOn = true;
             ImageSoundButton.sprite = SoundEnabled;
         }
         else
         {
             PlayerPrefs.SetInt("sound", 0);
-            p = false;
+            soundOn = false;
             ImageSoundButton.sprite = SoundDisabled;
         }
 
-        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = p;
+        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = soundOn;
     }
 
     void Awake()

@@ -5,18 +5,18 @@ public class ShowHide : MonoBehaviour
     public GameObject[] menu;
     public GameObject btn1;
     public GameObject btn2;
-    bool b;
+    bool anyShown;
     int i;
 
     // Update is called once per frame
     void Update()
     {
-        b = false;
+        anyShown = false;
         foreach (var item in menu)
         {
-            if (item.activeSelf) { b = true; }
+            if (item.activeSelf) { anyShown = true; }
         }
-        if (b)
+        if (anyShown)
         {
             if (!btn1.activeSelf) { btn1.SetActive(true); }
             if (!btn2.activeSelf) { btn2.SetActive(true); }

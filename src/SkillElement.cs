@@ -12,44 +12,44 @@ public class SkillElement : MonoBehaviour
 
     public event SkillClickHandler SkillClick;
 
-    Image thisButton;
+    Image buttonImage;
     bool fakeInteractable;
 
-    static int PI()
+    static int PointsIn()
     {
         return ArenaUpgrades.Instance.PointsIn();
     }
 
-    static int PI(int t)
+    static int PointsIn(int t)
     {
         return ArenaUpgrades.Instance.PointsIn(t);
     }
 
-    static int PI(int t, int s)
+    static int PointsIn(int t, int s)
     {
         return ArenaUpgrades.Instance.PointsIn(t, s);
     }
 
     void RefreshView()
     {
-        if (thisButton == null)
+        if (buttonImage == null)
         {
-            thisButton = GetComponentsInChildren<Image>().LastOrDefault();
+            buttonImage = GetComponentsInChildren<Image>().LastOrDefault();
         }
 
         if (tier == 1 && stat == 1)
         {
-            FindObjectOfType<SkillsBarFill>().Fill(PI(), ShopManager.Instance.playerLevel * 2);
+            FindObjectOfType<SkillsBarFill>().Fill(PointsIn(), ShopManager.Instance.playerLevel * 2);
         }
 
-        fakeInteractable =  (tier == 1 && PI(tier) == PI(tier, stat)) || (tier >1 && PI(tier) == PI(tier, stat) && PI(tier - 1) > 0 || PI(5) > 0 && (tier == 1 || ((PI(tier - 1) > PI(tier - 1, 1) && (PI(tier - 1) > PI(tier - 1, 2))))));
+        fakeInteractable =  (tier == 1 && PointsIn(tier) == PointsIn(tier, stat)) || (tier >1 && PointsIn(tier) == PointsIn(tier, stat) && PointsIn(tier - 1) > 0 || PointsIn(5) > 0 && (tier == 1 || ((PointsIn(tier - 1) > PointsIn(tier - 1, 1) && (PointsIn(tier - 1) > PointsIn(tier - 1, 2))))));
 
-        thisButton.color = (fakeInteractable) ? Color.white : GetComponent<Button>().colors.disabledColor;
+        buttonImage.color = (fakeInteractable) ? Color.white : GetComponent<Button>().colors.disabledColor;
 
-        btnPlus.SetActive(fakeInteractable && ShopManager.Instance.sp > 0 && (tier < 5 && PI(tier, stat) < 3 || tier == 5 && PI(tier, stat) < 1));
+        btnPlus.SetActive(fakeInteractable && ShopManager.Instance.sp > 0 && (tier < 5 && PointsIn(tier, stat) < 3 || tier == 5 && PointsIn(tier, stat) < 1));
 
         string maxText = (tier < 5) ? " / 3" : " / 1";
-        amount.text = PI(tier, stat) + maxText;
+        amount.text = PointsIn(tier, stat) + maxText;
     }
 
     void OnEnable()

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class policeWC : MonoBehaviour
 {
 	private AudioSource aud;
-	private bool isEnered = false;
+	private bool isEntered = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -22,10 +22,10 @@ public class policeWC : MonoBehaviour
     }
 	private void OnTriggerEnter(Collider coll)
 	{
-		if (coll.CompareTag("Player")&&!isEnered)
+		if (coll.CompareTag("Player")&&!isEntered)
 		{
 			aud.Play();
-			isEnered = true;
+			isEntered = true;
 			GetComponent<BoxCollider>().enabled = false;
 			// Removes only this script, not the GameObject, so the AudioSource keeps playing.
 			Object.Destroy(this);
